@@ -24,8 +24,9 @@ public class CloneTimer : MonoBehaviour {
             gameObject.SetActive(false);
     }
 
+    // Awake has already hidden the clone, so Start, which first runs in the frame after the first
+    // summon has shown it, leaves it as it is.
     void Start () {
-        init(false);
     }
 
     public void init(Boolean isActive)

@@ -13,6 +13,7 @@ static class Scene
     {
         if (!keepPrefs) PlayerPrefs.FilePath = Path.GetTempFileName();
         UnityEngine.Input.ReleaseAll();
+        UnityEngine.Input.JoystickNames = new string[0];
         Application.platform = RuntimePlatform.WindowsPlayer;
         TimeManager.Instance.Paused = false;
         Steamworks.SteamUserStats.Unlocked.Clear();
