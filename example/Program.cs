@@ -182,6 +182,7 @@ public static class Host
         GameObject enemy = Make("StoneGolem", 44);
         EnemyHurtBoxWithBody hurtBox = Add<EnemyHurtBoxWithBody>(enemy);
         hurtBox.audiosource = Add<AudioSource>(enemy);
+        hurtBox.audiosource.clip = Clip("stone breaks");
         hurtBox.particle = Add<ParticleSystem>(Make("GolemDust", 0, enemy.transform));
         hurtBox.livingBody = Make("GolemBody", 1, enemy.transform);
         hurtBox.stoneToDeactivate = Make("GolemStone", 0, enemy.transform);
@@ -196,6 +197,7 @@ public static class Host
         Box(crusher, 2, true);
         DA_Hazard enemyHazard = Add<DA_Hazard>(crusher);
         enemyHazard.damageAmount = 1;
+        enemyHazard.oneShot = true;
         enemyHazard.enemyTarget = Add<Enemy>(enemy);
         enemyHazard.enemyHurtBox = hurtBox;
 
