@@ -47,7 +47,7 @@ public static class Host
         Character c = player.GetComponent<Character>();
         ItemManager items = player.GetComponent<ItemManager>();
         return state + string.Format(" x {0:0.00} vx {1:0.00} anim {2} health {3} clone {4} green {5} light {6}",
-            player.transform.position.x, c.Velocity.x, player.GetComponent<Movement>().AnimationState,
+            player.transform.position.x, c.Velocity.x, c.movement == null ? "-" : c.movement.AnimationState.ToString(),
             player.GetComponent<CharacterHealth>().health, items.ItemCount("ENERGY_CLONE"),
             items.ItemCount("ENERGY_GREEN"), items.ItemCount("ENERGY_LIGHT"))
             + " active MainWorld " + mainWorld.activeSelf + " AlternativeWorld " + alternativeWorld.activeSelf
@@ -160,6 +160,7 @@ public static class Host
             typeof(CameraFilterPack_FX_Drunk2), typeof(CameraFilterPack_TV_Horror), typeof(CameraFilterPack_Color_GrayScale),
             typeof(CameraFilterPack_FX_Drunk), typeof(CameraPlay_Thermavision), typeof(CameraPlay_WidescreenH) })
             camera.AddComponent(filter);
+        CameraPlay.Thermavision_Switch = CameraPlay.WidescreenH_Switch = true;
         mainWorld = Make("MainWorld");
         alternativeWorld = Make("AlternativeWorld");
         Make("MagicEnviro");

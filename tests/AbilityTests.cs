@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using PlatformerPro;
 using UnityEngine;
 using Xunit;
@@ -162,11 +160,8 @@ public class AbilityTests
     {
         Scene.Load("005");
         Ground_FauxPhysics movement = Host.player.GetComponent<Ground_FauxPhysics>();
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        movement.Init(Host.player.GetComponent<Character>(), new[] { new MovementVariable(1), new MovementVariable(2) });
-        Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
-        Assert.Contains("Invalid movement data.", output.ToString());
+        Assert.Contains("Invalid movement data.", Scene.Output(() =>
+            movement.Init(Host.player.GetComponent<Character>(), new[] { new MovementVariable(1), new MovementVariable(2) })));
         Assert.Equal(Ground_FauxPhysics.DefaultAcceleration, movement.acceleration);
         movement.Init(Host.player.GetComponent<Character>(), new[] { new MovementVariable(1), new MovementVariable(2), new MovementVariable(3), new MovementVariable(4) });
         Assert.Equal(1f, movement.acceleration);

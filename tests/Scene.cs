@@ -22,5 +22,15 @@ static class Scene
         Engine.Step();
     }
 
+    /// <summary>What the scripts and stand-ins print while the action runs.</summary>
+    public static string Output(System.Action action)
+    {
+        StringWriter output = new StringWriter();
+        System.Console.SetOut(output);
+        try { action(); }
+        finally { System.Console.SetOut(new StreamWriter(System.Console.OpenStandardOutput()) { AutoFlush = true }); }
+        return output.ToString();
+    }
+
     public static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 }

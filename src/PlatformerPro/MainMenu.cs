@@ -1,6 +1,6 @@
 /*
  * Holds the main menu's new-game Button; Start re-reads it from its own GameObject, and StartLevel
- * does nothing.
+ * loads the first level, "001".
  */
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,7 +18,7 @@ public class MainMenu : MonoBehaviour{
 
 
 	public void StartLevel (){
-		
+		UnityEngine.SceneManagement.SceneManager.LoadScene("001");
 	}
 
 
