@@ -67,13 +67,12 @@ namespace PlatformerPro
     {
         protected Character character;
 
-        public Character Character { get { return character; } }
         protected void AssignReferences(Character character) { this.character = character; }
-        public virtual void DoMove() { }
-        public virtual Movement Init(Character character) { AssignReferences(character); return this; }
-        public virtual Movement Init(Character character, MovementVariable[] movementData) { return Init(character); }
-        public virtual AnimationState AnimationState { get { return AnimationState.IDLE; } }
-        public virtual int FacingDirection { get { return 0; } }
+        public abstract void DoMove();
+        public abstract Movement Init(Character character);
+        public abstract Movement Init(Character character, MovementVariable[] movementData);
+        public abstract AnimationState AnimationState { get; }
+        public abstract int FacingDirection { get; }
     }
 
     public abstract class GroundMovement : Movement { }
