@@ -88,6 +88,7 @@ public static class Host
         }
         else if (scene == Menu)
         {
+            Add<SteamManager>(Make("SteamManager"));
             Add<SimpleSaveManager>(Make("SaveManager")).GuiElementToHide = Make("Continue");
             GameObject newGame = Make("NewGame");
             MainMenu menu = Add<MainMenu>(newGame);
@@ -99,6 +100,7 @@ public static class Host
 
     static void BuildLevel()
     {
+        Add<SteamManager>(Make("SteamManager"));
         player = Make("MainCharacter_v1");
         player.tag = "Player";
         Add<Character>(player);

@@ -1,11 +1,14 @@
 // Stand-in for the Steam client (SteamManager, Steamworks): a sign-in service that can't be had
-// here. The stand-in client counts as running; achievements are remembered and printed.
+// here. The stand-in client runs once a SteamManager wakes in a scene; achievements are
+// remembered and printed.
 using System;
 using System.Collections.Generic;
 
-public static class SteamManager
+public class SteamManager : UnityEngine.MonoBehaviour
 {
-    public static bool Initialized = true;
+    public static bool Initialized { get; private set; }
+
+    void Awake() { Initialized = true; }
 }
 
 namespace Steamworks
