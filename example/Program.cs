@@ -1,7 +1,6 @@
 // The host's part that the Unity engine plays: it builds the game's scenes when they are loaded
 // by name, starts with the intro and runs one typed command a line from standard input.
 using System;
-using System.Linq;
 using PlatformerPro;
 using UnityEngine;
 using UnityEngine.UI;

@@ -43,12 +43,24 @@ public class AbilityTests
         Assert.Equal(0f, Host.clone.transform.position.x, 2);
     }
 
-    [Fact]
-    public void AlternativeWorldIsEnteredDrainedAndLeft()
+    /// <summary>Loads a level and presses x once the static 100-frame delay, which an earlier test may have set, is over.</summary>
+    static void LoadAndPressX()
     {
         Scene.Load("005");
         Host.Do("wait 2");
         Host.Do("press x");
+    }
+
+    static void AssertInMainWorld()
+    {
+        Assert.True(Host.mainWorld.activeSelf);
+        Assert.False(Host.alternativeWorld.activeSelf);
+    }
+
+    [Fact]
+    public void AlternativeWorldIsEnteredDrainedAndLeft()
+    {
+        LoadAndPressX();
         Host.Do("press x");
         Host.Do("wait 1.4");
         Assert.True(Host.mainWorld.activeSelf);
@@ -60,30 +72,23 @@ public class AbilityTests
         Host.Do("wait 0.5");
         Host.Do("press x");
         Host.Do("wait 0.5");
-        Assert.True(Host.mainWorld.activeSelf);
-        Assert.False(Host.alternativeWorld.activeSelf);
+        AssertInMainWorld();
     }
 
     [Fact]
     public void AlternativeWorldIsLeftWhenEmptyOrPaused()
     {
-        Scene.Load("005");
-        Host.Do("wait 2");
-        Host.Do("press x");
+        LoadAndPressX();
         Host.Do("wait 4.6");
         Assert.Equal("0", GameObject.Find("alternativeCounter").GetComponent<UnityEngine.UI.Text>().text);
         Host.Do("wait 0.5");
-        Assert.True(Host.mainWorld.activeSelf);
-        Assert.False(Host.alternativeWorld.activeSelf);
+        AssertInMainWorld();
 
-        Scene.Load("005");
-        Host.Do("wait 2");
-        Host.Do("press x");
+        LoadAndPressX();
         Host.Do("wait 2");
         Host.Do("pause");
         Host.Do("wait 0.5");
-        Assert.True(Host.mainWorld.activeSelf);
-        Assert.False(Host.alternativeWorld.activeSelf);
+        AssertInMainWorld();
     }
 
     [Fact]

@@ -107,6 +107,14 @@ namespace PlatformerPro
             DamageType = type;
             Direction = direction;
         }
+
+        /// <summary>The health left after this hit, all of it lost for AUTO_KILL; printed for the run.</summary>
+        internal int HealthAfter(int health, string who)
+        {
+            health = DamageType == DamageType.AUTO_KILL ? 0 : System.Math.Max(0, health - Amount);
+            Debug.Log("[health] " + who + " hit for " + Amount + ", health " + health);
+            return health;
+        }
     }
 
     public interface IMob { }
@@ -124,8 +132,7 @@ namespace PlatformerPro
 
         public void Damage(DamageInfo info)
         {
-            health = info.DamageType == DamageType.AUTO_KILL ? 0 : System.Math.Max(0, health - info.Amount);
-            Debug.Log("[health] " + name + " hit for " + info.Amount + ", health " + health);
+            health = info.HealthAfter(health, name);
         }
     }
 
@@ -145,8 +152,7 @@ namespace PlatformerPro
         public void Damage(DamageInfo info)
         {
             if (IsInvulnerable) return;
-            health = info.DamageType == DamageType.AUTO_KILL ? 0 : System.Math.Max(0, health - info.Amount);
-            Debug.Log("[health] " + name + " hit for " + info.Amount + ", health " + health);
+            health = info.HealthAfter(health, name);
         }
     }
 }
