@@ -163,7 +163,8 @@ public class EnvironmentScript : MonoBehaviour
                     }
                 }
             }
-        if (Application.platform == RuntimePlatform.XboxOne )
+        // On the console the delay after a toggle is cut to 10 frames.
+        if (Application.platform == RuntimePlatform.XboxOne && delayCounter > 10)
             {
                 delayCounter = 10;
             }
@@ -306,8 +307,8 @@ public class EnvironmentScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Enter sequence: the worlds swap after 1.5 seconds, and the drunk filter ends 0.3 seconds
-    /// after that.
+    /// Enter sequence: the worlds swap after 1.5 seconds, unless the leave sequence has started by
+    /// then, and the drunk filter ends 0.3 seconds after that.
     /// </summary>
     IEnumerator StartEffectsWithDelay()
     {
@@ -318,6 +319,7 @@ public class EnvironmentScript : MonoBehaviour
         ((Behaviour)mainCamera.GetComponent("CameraFilterPack_FX_Drunk2")).enabled = true;
 
         yield return new WaitForSeconds(1.5f);
+        if (isAddedCammeraEffect == false) yield break;
 
         activateCameraEffects();
         showAlternativeWorld();

@@ -33,6 +33,7 @@ public class LightForce : MonoBehaviour
     public GameObject counter;
 
     private bool isLightActive;
+    private Coroutine drain;
 
     public string itemType = "ENERGY_LIGHT";
 
@@ -140,7 +141,8 @@ public class LightForce : MonoBehaviour
 
     /// <summary>
     /// The flag is set before the drain coroutine starts, because that coroutine consumes items
-    /// only while the flag is true.
+    /// only while the flag is true. A drain from an earlier turn may still be in its wait, so it is
+    /// stopped first and one coroutine drains at a time.
     /// </summary>
     void acvitateLight()
     {
@@ -149,7 +151,8 @@ public class LightForce : MonoBehaviour
         audioFX.PlayOneShot(startEffects, 0.5f);
         characterLight.SetActive(true);
         DASteamWrapper.SteamAchievements.lightUsed();
-        StartCoroutine(subtractionForceValue());
+        if (drain != null) StopCoroutine(drain);
+        drain = StartCoroutine(subtractionForceValue());
     }
 
     void deacvitateLight()

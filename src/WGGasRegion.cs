@@ -1,9 +1,9 @@
 /*
  * Damages the player who stays inside a 2D trigger area for a set number of seconds. A
  * Player-tagged collider entering the trigger turns on a drunk camera filter and sets a flag.
- * While the flag is set, Update starts a countdown coroutine each frame, and a countdown that
- * reaches zero damages the character and reports the hazard to Steam. Leaving clears the flag and
- * the filter, and each running countdown stops at its next check.
+ * While the flag is set, Update starts a countdown coroutine whenever none is running, and a
+ * countdown that reaches zero damages the character and reports the hazard to Steam. Leaving
+ * clears the flag and the filter, and the running countdown stops at its next check.
  */
 using UnityEngine;
 using System.Collections;
@@ -16,6 +16,7 @@ public class WGGasRegion : MonoBehaviour {
     public CharacterHealth character;
 	
 	protected bool isRunTimer;
+	protected bool isCounting;
 	protected DamageInfo damageInfo;
 	
     public int damageAmount = 0;
@@ -50,11 +51,17 @@ public class WGGasRegion : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        if (isRunTimer)
+        if (isRunTimer && !isCounting)
         {
             StartCoroutine(subtractionTimeValue());
         }
 	}
+
+    // Deactivating the object stops its coroutines, so a countdown cut off that way no longer
+    // counts as running.
+    void OnDisable () {
+        isCounting = false;
+    }
 
     void OnTriggerEnter2D(Collider2D other)
     {
@@ -79,11 +86,13 @@ public class WGGasRegion : MonoBehaviour {
     {
         // With TimerValue 3 the loop runs for i = 3, 2, 1, 0 and waits one second before each
         // step, so damage lands about 4 seconds after the countdown starts. The flag is checked
-        // only before each wait.
+        // before and after each wait.
+        isCounting = true;
         for (int i = TimerValue; i >= 0; i--)
         {
             if (isRunTimer == false) break;
             yield return new WaitForSeconds(1.0f);
+            if (isRunTimer == false) break;
             print(i);
 
             if (i==0)
@@ -95,6 +104,7 @@ public class WGGasRegion : MonoBehaviour {
             }
             
         }
+        isCounting = false;
 
     }
 

@@ -89,6 +89,22 @@ public class AbilityTests
         Host.Do("pause");
         Host.Do("wait 0.5");
         AssertInMainWorld();
+
+        LoadAndPressX();
+        Host.Do("pause");
+        Host.Do("wait 2");
+        AssertInMainWorld();
+    }
+
+    [Fact]
+    public void AlternativeWorldTogglesOnTheConsole()
+    {
+        Scene.Load("005");
+        Application.platform = RuntimePlatform.XboxOne;
+        Host.Do("wait 2");
+        Host.Do("press x");
+        Host.Do("wait 1.6");
+        Assert.True(Host.alternativeWorld.activeSelf);
     }
 
     [Fact]
@@ -102,6 +118,9 @@ public class AbilityTests
         Assert.Equal(2, Items.ItemCount("ENERGY_LIGHT"));
         Host.Do("press v");
         Assert.False(Host.characterLight.activeSelf);
+        Host.Do("press v");
+        Host.Do("wait 1.1");
+        Assert.Equal(1, Items.ItemCount("ENERGY_LIGHT"));
 
         Scene.Load("005");
         Host.Do("press v");

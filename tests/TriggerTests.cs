@@ -22,8 +22,10 @@ public class TriggerTests
         Host.Do("wait 1.9");
         Assert.Equal(5, Health);
         Host.Do("wait 0.2");
-        Assert.True(Health < 5);
+        Assert.Equal(4, Health);
         Assert.Contains("achievementForHazard_GasCloud", Steamworks.SteamUserStats.Unlocked);
+        Host.Do("wait 1.5");
+        Assert.Equal(4, Health);
 
         Scene.Load("005");
         MoveTo(25);

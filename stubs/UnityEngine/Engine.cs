@@ -10,12 +10,13 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        internal class Routine
+        internal class Routine : Coroutine
         {
             public MonoBehaviour owner;
             public IEnumerator steps;
             public int resumeFrame;
             public float resumeTime;
+            public bool stopped;
         }
 
         static readonly List<GameObject> roots = new List<GameObject>();
@@ -107,6 +108,12 @@ namespace UnityEngine
             routines.RemoveAll(r => r.owner.gameObject == go);
         }
 
+        internal static void StopRoutine(Coroutine routine)
+        {
+            ((Routine)routine).stopped = true;
+            routines.Remove((Routine)routine);
+        }
+
         /// <summary>Runs a coroutine up to its next yield and schedules the step after it.</summary>
         internal static void Resume(Routine r)
         {
@@ -114,7 +121,7 @@ namespace UnityEngine
             bool more;
             try { more = r.steps.MoveNext(); }
             catch (Exception e) { Debug.LogError(e); return; }
-            if (!more) return;
+            if (!more || r.stopped) return;
             r.resumeFrame = frame + 1;
             r.resumeTime = r.steps.Current is WaitForSeconds wait ? Time.time + wait.seconds : 0f;
             routines.Add(r);

@@ -299,18 +299,24 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         /// <summary>Runs the routine to its first yield at once; later steps run in the frame loop.</summary>
-        public void StartCoroutine(IEnumerator routine)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
-                return;
+                return null;
             }
-            Engine.Resume(new Engine.Routine { owner = this, steps = routine });
+            Engine.Routine started = new Engine.Routine { owner = this, steps = routine };
+            Engine.Resume(started);
+            return started;
         }
+
+        public void StopCoroutine(Coroutine routine) { Engine.StopRoutine(routine); }
 
         public static void print(object message) { Debug.Log(message); }
     }
+
+    public class Coroutine { }
 
     public class WaitForSeconds
     {
