@@ -72,7 +72,7 @@ using UnityEngine.UI;
 		{
 			if (SCShader != null)
 			{
-				TimeX += (Time.deltaTime*1);
+				TimeX += Time.deltaTime;
 				// The shader time wraps back to 0 after 100 seconds.
 				if(TimeX>100)TimeX= 0;
 				// The curve is rebuilt every frame. For example, flashy 0.5 hits the key at 0.5

@@ -76,7 +76,7 @@ using UnityEngine.UI;
 		{
 			if (SCShader != null)
 			{
-				TimeX += (Time.deltaTime*1);
+				TimeX += Time.deltaTime;
 				if(TimeX>100)TimeX= 0;
 				// The three keys lie on the line fade = flashy, so flashy 0.5 gives 0.5.
 				AnimationCurve animCurve = new AnimationCurve();

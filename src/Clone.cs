@@ -109,8 +109,8 @@ public class Clone : MonoBehaviour {
 		// The activeSelf check allows one clone at a time, because the clone stays active until
 		// its CloneTimer hides it.
 		if(itemManager.ItemCount (itemType) > 0 && !clone.activeSelf){
-			// Plays the start clip at half volume: 1.0 × 0.5 = 0.5.
-			audioFX.PlayOneShot(startEffects, 1.0F*0.5f);
+			// Plays the start clip at half volume.
+			audioFX.PlayOneShot(startEffects, 0.5f);
             CreateClone();
             DASteamWrapper.SteamAchievements.cloneCreated();
         }
