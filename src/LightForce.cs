@@ -90,11 +90,11 @@ public class LightForce : MonoBehaviour
                 {
                     if (isLightActive == false)
                     {
-                        acvitateLight();
+                        activateLight();
                     }
                     else
                     {
-                        deacvitateLight();
+                        deactivateLight();
                     }
                 }
             }
@@ -111,11 +111,11 @@ public class LightForce : MonoBehaviour
                     {
                         if (isLightActive == false)
                         {
-                            acvitateLight();
+                            activateLight();
                         }
                         else
                         {
-                            deacvitateLight();
+                            deactivateLight();
                         }
                     }
                 }
@@ -126,11 +126,11 @@ public class LightForce : MonoBehaviour
                     {
                         if (isLightActive == false)
                         {
-                            acvitateLight();
+                            activateLight();
                         }
                         else
                         {
-                            deacvitateLight();
+                            deactivateLight();
                         }
                     }
                 }
@@ -144,7 +144,7 @@ public class LightForce : MonoBehaviour
     /// only while the flag is true. A drain from an earlier turn may still be in its wait, so it is
     /// stopped first and one coroutine drains at a time.
     /// </summary>
-    void acvitateLight()
+    void activateLight()
     {
         CameraPlay.Hit(Color.white, 1f);
         isLightActive = true;
@@ -155,7 +155,7 @@ public class LightForce : MonoBehaviour
         drain = StartCoroutine(subtractionForceValue());
     }
 
-    void deacvitateLight()
+    void deactivateLight()
     {
         isLightActive = false;
         characterLight.SetActive(false);
@@ -199,7 +199,7 @@ public class LightForce : MonoBehaviour
 							
 				if (itemManager.ItemCount (itemType) == 0)
 				{
-                    deacvitateLight();
+                    deactivateLight();
                 }
             }
         }
